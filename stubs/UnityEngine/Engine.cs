@@ -17,7 +17,7 @@ namespace UnityEngine {
 	}
 
 	public class Component : Object {
-		public GameObject gameObject { get; internal set; }
+		internal GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 
 		public T GetComponent<T> () {
