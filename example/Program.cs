@@ -10,6 +10,7 @@ using UnityEngine.UI;
 public static class Program {
 	public const string sceneName = "Main";
 	public const float step = 1 / 30f;
+	const string commands = "commands: left, right, pause, volume V, key, tap, menu, wait S";
 	public static GameObject cube, score, pausebutton, panel, resumeCounter, slider, menu;
 
 	static void Main () {
@@ -77,7 +78,7 @@ public static class Program {
 		var words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		float value = 0;
 		if (words.Length == 0 || ((words [0] == "volume" || words [0] == "wait") && (words.Length < 2 || !float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out value)))) {
-			Console.WriteLine ("commands: left, right, pause, volume V, key, tap, menu, wait S");
+			Console.WriteLine (commands);
 			return;
 		}
 		switch (words [0]) {
@@ -111,7 +112,7 @@ public static class Program {
 			}
 			break;
 		default:
-			Console.WriteLine ("unknown command: " + words [0] + " (commands: left, right, pause, volume V, key, tap, menu, wait S)");
+			Console.WriteLine ("unknown command: " + words [0] + " (" + commands + ")");
 			return;
 		}
 		Engine.Frame (step);
