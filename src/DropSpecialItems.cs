@@ -14,11 +14,10 @@ public class DropSpecialItems : MonoBehaviour {
 	}
 
 	void Update () {
+		agenda ();
+		moveItems ();
 	}
 
-	/// <summary>
-	/// Never called from Update, so no slower item is ever dropped or moved.
-	/// </summary>
 	private void agenda(){
 		if (slowerTime > 0) {
 			slowerTime -= Time.deltaTime;
@@ -30,12 +29,13 @@ public class DropSpecialItems : MonoBehaviour {
 
 	private void dropSlowerItem () {
 		var rnd1 = new Vector3 (-2, 0, 0);
-		// Picks x = -2 or x = 2 with equal odds, though the item is never placed there.
+		// Picks x = -2 or x = 2 with equal odds.
 		if (UnityEngine.Random.Range (0, 2) == 1) {
 			rnd1 = new Vector3 (2, 0, 0);
 		}
 		var item = new GameObject ();
 		item.name = "slowerItem";
+		item.transform.position = rnd1;
 
 		// Add Renderer
 		item.AddComponent<SpriteRenderer> ();
@@ -66,6 +66,7 @@ public class DropSpecialItems : MonoBehaviour {
 	}
 
 	private void slowerEffect () {
-
+		GetComponent<dropballs> ().speed = 1;
+		GetComponent<dropballs> ().DropTime = 3;
 	}
 }

@@ -194,4 +194,25 @@ public class GameTests : IDisposable {
 		Assert.Same (cube, Program.cube);
 		Assert.Contains (cube, Engine.objects);
 	}
+
+	[Fact]
+	public void ASlowerItemEveryTwentySecondsGoesToTheCubeAndSetsTheStartingPace () {
+		drop.speed = 2;
+		drop.DropTime = 5;
+		Program.Command ("wait 19.9");
+		Assert.DoesNotContain (Engine.objects, o => o.name == "slowerItem");
+		Program.Command ("wait 0.2");
+		var item = Engine.objects.Single (o => o.name == "slowerItem");
+		var x = Math.Abs (item.transform.position.x);
+		Assert.Equal (2, x, 0.1);
+		while (Engine.objects.Contains (item)) {
+			Assert.Equal (2, drop.speed);
+			Engine.Frame (Program.step);
+			Assert.True (Math.Abs (item.transform.position.x) < x);
+			x = Math.Abs (item.transform.position.x);
+		}
+		Assert.Equal (0, x);
+		Assert.Equal (1, drop.speed);
+		Assert.Equal (3, drop.DropTime);
+	}
 }
