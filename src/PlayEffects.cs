@@ -67,10 +67,11 @@ public class PlayEffects : MonoBehaviour {
 			// Newer circles get higher sorting orders, so each one draws over the older ones.
 			c.gameobj.GetComponent<SpriteRenderer> ().sortingOrder = circles.IndexOf(c);
 			c.gameobj.transform.localScale = Vector3.MoveTowards (c.gameobj.transform.localScale, new Vector3 (20,20,20), Time.deltaTime*speed);
-			// At least two full-size circles are kept, so the screen behind the cube stays filled
-			// with colour.
-			if (c.gameobj.transform.localScale == new Vector3 (20,20,20) && circles.Count > 2) {
+			// A full-size circle goes only while more than two are left, so one stays behind the
+			// newest and the screen behind the cube stays filled with colour.
+			if (c.gameobj.transform.localScale == new Vector3 (20,20,20) && circles.Count - deleteCircles.Count > 2) {
 				Destroy (c.gameobj);
+				Destroy (c);
 				deleteCircles.Add (c);
 			}
 		}

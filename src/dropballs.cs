@@ -165,6 +165,7 @@ public class dropballs : MonoBehaviour
 				}
 				refrScore();
 				Destroy (t.gameobj);
+				Destroy (t);
 				deleteBalls.Add (t);
 			}
 		}

@@ -102,6 +102,15 @@ public class GameTests : IDisposable {
 		Assert.Contains (Engine.objects, o => o.name == "ball" && o.transform.position == new Vector3 (0, 0, 0));
 		Assert.Equal (drop.lastcolor, drop.bgcolor);
 		Assert.Equal (drop.bgcolor == 0 || drop.bgcolor == 3 ? Color.black : Color.white, scoreText.color);
+		// Two circles grow to full size during a pause; the next catch's circle replaces only the older.
+		Catch ();
+		Program.Command ("pause");
+		Program.Command ("wait 4");
+		Program.Command ("pause");
+		Catch ();
+		var circles = Engine.objects.Where (o => o.name == "ball" && o.transform.position == new Vector3 (0, 0, 0)).ToList ();
+		Assert.Equal (2, circles.Count);
+		Assert.Equal (new Vector3 (20, 20, 20), circles [0].transform.localScale);
 	}
 
 	[Fact]
