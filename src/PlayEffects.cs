@@ -49,7 +49,7 @@ public class PlayEffects : MonoBehaviour {
 			color = new Color (92/255.0f, 255/255.0f, 88/255.0f);
 		}
 
-		var tmpBall = ScriptableObject.CreateInstance<Ball>() as Ball;
+		var tmpBall = ScriptableObject.CreateInstance<Ball>();
 		tmpBall.gameobj = tmpBall.newBall (ballSprite, color);
 		// Starts at scale zero in the centre and is grown each frame by makeCirclesBigger.
 		tmpBall.gameobj.transform.localScale = new Vector3 (0, 0, 0);

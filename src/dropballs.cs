@@ -76,7 +76,7 @@ public class dropballs : MonoBehaviour
 	}
 	private void dropABall ()
 	{
-		var tmpBall = ScriptableObject.CreateInstance<Ball> () as Ball;
+		var tmpBall = ScriptableObject.CreateInstance<Ball> ();
 		int randomColor = UnityEngine.Random.Range (0, 4);
 		// Loops until the colour is neither the background nor an instant match; at least one of
 		// the four codes is always allowed, so it stops.
