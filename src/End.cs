@@ -33,7 +33,7 @@ public class End : MonoBehaviour {
 			this.transform.position = Vector3.MoveTowards (transform.position, new Vector3 (0, 0, 0), Time.deltaTime * 2);
 			// 500 - 8 puts the score text back at its in-game height.
 			scoreobj.GetComponent<RectTransform> ().localPosition = Vector3.MoveTowards (scoreobj.GetComponent<RectTransform> ().localPosition, new Vector3 (0, 500 - 8, 0), Time.deltaTime * 2000);
-			sprite.GetComponent<SpriteRenderer> ().color = Color.Lerp (sprite.GetComponent<SpriteRenderer> ().color, new Color(1,1,1,1), Time.deltaTime * 2f);
+			sprite.GetComponent<SpriteRenderer> ().color = Color.Lerp (sprite.GetComponent<SpriteRenderer> ().color, Color.white, Time.deltaTime * 2f);
 		}
 		touchinput ();
 	}
