@@ -28,21 +28,21 @@ public class DropSpecialItems : MonoBehaviour {
 	}
 
 	private void dropSlowerItem () {
-		var rnd1 = new Vector3 (-2, 0, 0);
+		var startPosition = new Vector3 (-2, 0, 0);
 		// Picks x = -2 or x = 2 with equal odds.
 		if (UnityEngine.Random.Range (0, 2) == 1) {
-			rnd1 = new Vector3 (2, 0, 0);
+			startPosition = new Vector3 (2, 0, 0);
 		}
 		var item = new GameObject ();
 		item.name = "slowerItem";
-		item.transform.position = rnd1;
+		item.transform.position = startPosition;
 
 		// Add Renderer
 		item.AddComponent<SpriteRenderer> ();
 		var renderer = item.GetComponent<SpriteRenderer> ();
-		int rnd2 = UnityEngine.Random.Range (0, 4);
+		int spriteIndex = UnityEngine.Random.Range (0, 4);
 		// slowerSprites needs at least four entries, since Range(0, 4) returns 0 to 3.
-		renderer.sprite = slowerSprites [rnd2];
+		renderer.sprite = slowerSprites [spriteIndex];
 		items.Add (item);
 	}
 
